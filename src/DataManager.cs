@@ -13,7 +13,7 @@ public class DataManager : UnitySingleton<DataManager>
     {
         get
         {
-            return Path.Combine(Application.persistentDataPath, FILE_NAME);
+            return System.IO.Path.Combine(Application.persistentDataPath, FILE_NAME);
         }
     }
     public static PlayerData Data

@@ -78,7 +78,7 @@ public class Explotion : MonoBehaviour {
 	}
 
 	bool CheckContact() {
-		var closestLine = ShapeManager.GetClosestLine(transform.position, useStartedLines:false);
+		var closestLine = ShapeManager.GetClosestLine(transform.position, isUserInput:false);
 		if (closestLine != null ) {
 			// find the distance closest line
 			var distance = (((Vector2)transform.position) - closestLine.pos).magnitude;
@@ -144,10 +144,10 @@ public class Explotion : MonoBehaviour {
 			var dist = proj / (2f * radius);
 			dist += Random.Range(0f,0.3f) * dist;
 			var mytime = dist * time;
-			var particleId = pc.EmitParticle(pos:pos, time:mytime, 
+			var particleId = pc.EmitParticle(pos:pos, lifeTime:mytime, 
 				target:target,
-				middle:middle,
-				width:lineWidth);
+				distortionPos:middle,
+				size:lineWidth);
 			particleIdx.Add(particleId);
 		}
 
@@ -186,7 +186,7 @@ public class Explotion : MonoBehaviour {
 			var pTime = Random.Range(0.3f, time);
 			var diff = targetPos - center;
 			var target = (Vector2)transform.position + diff * Random.value;
-			pc.EmitParticle(pos, time:pTime, target:targetPos, middle:target, width:lineWidth);
+			pc.EmitParticle(pos, lifeTime:pTime, target:targetPos, distortionPos:target, size:lineWidth);
 		}
 		yield return new WaitForSeconds(0.5f);
 		Destroy(gameObject);

@@ -40,7 +40,7 @@ public class FireManager : UnitySingleton<FireManager>
         }
 
         var worldPos = (Vector2)Camera.main.ScreenToWorldPoint(screenPos);
-        var closestLine = ShapeManager.GetClosestLine(worldPos, useStartedLines:true);
+        var closestLine = ShapeManager.GetClosestLine(worldPos, isUserInput:true);
 
         if (closestLine != null) {
             if ((closestLine.pos - worldPos).magnitude < 0.5f) {

@@ -4,7 +4,7 @@ using System;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using Kabuk;
+using Jalsaro;
 
 [UnitySingleton(UnitySingletonAttribute.Type.CreateOnNewGameObject, false, "")]
 public class IAPManager : UnitySingleton<IAPManager>, IStoreListener

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Kabuk;
+using Jalsaro;
 using UnityEngine;
 
 [UnitySingleton(UnitySingletonAttribute.Type.ExistsInScene, true, "")]

@@ -1,6 +1,6 @@
 using UnityEngine;
 using TMPro;
-using Kabuk;
+using Jalsaro;
 
 public class LevelButton : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using TMPro;
 using UnityEngine;
-using Kabuk;
+using Jalsaro;
 
 public class LevelMenuLevelNo : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-using Kabuk;
+using Jalsaro;
 using TMPro;
 using UnityEngine;
 

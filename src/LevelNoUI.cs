@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Kabuk;
+using Jalsaro;
 
 public class LevelNoUI : MonoBehaviour {
     Text text;

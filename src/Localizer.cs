@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Kabuk;
+using Jalsaro;
 
 [UnitySingleton(UnitySingletonAttribute.Type.LoadedFromResources, false, "Localizer")]
 public class Localizer : UnitySingleton<Localizer> {

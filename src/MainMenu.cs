@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Kabuk;
+using Jalsaro;
 
 public class MainMenu : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-using Kabuk;
+using Jalsaro;
 using UnityEngine;
 
 [UnitySingleton(UnitySingletonAttribute.Type.ExistsInScene, true, "")]

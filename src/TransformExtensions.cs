@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Jalsaro
+{
+    public static class TransformExtensions
+    {
+        public static void SetX(this Transform transform, float x)
+        {
+            var position = transform.position;
+            position.x = x;
+            transform.position = position;
+        }
+
+        public static void SetY(this Transform transform, float y)
+        {
+            var position = transform.position;
+            position.y = y;
+            transform.position = position;
+        }
+    }
+}

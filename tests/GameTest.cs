@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // A fresh run of the host for each test: its own data folder, and what the game printed.
+    public abstract class GameTest : IDisposable
+    {
+        private readonly TextWriter console = Console.Out;
+        protected readonly StringWriter output = new StringWriter();
+        protected readonly string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "burn-test-" + Guid.NewGuid().ToString("N"));
+
+        protected GameTest()
+        {
+            Console.SetOut(output);
+            Host.Setup(dataPath);
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            if (Directory.Exists(dataPath))
+                Directory.Delete(dataPath, true);
+        }
+
+        protected string SaveFile
+        {
+            get { return System.IO.Path.Combine(dataPath, DataManager.FILE_NAME); }
+        }
+
+        protected void WriteSave(string json)
+        {
+            Directory.CreateDirectory(dataPath);
+            File.WriteAllText(SaveFile, json);
+        }
+
+        protected bool Printed(string text)
+        {
+            return output.ToString().Contains(text);
+        }
+
+        protected static string Scene
+        {
+            get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+        }
+
+        protected static T Find<T>(string name)
+        {
+            return GameObject.Find(name).GetComponent<T>();
+        }
+    }
+}
