@@ -36,16 +36,18 @@ namespace UnityEngine.Purchasing
                 products = new ProductCollection(new List<Product>(all));
             }
 
+            // The store answers on a later frame, as a real payment does.
             public void InitiatePurchase(Product product)
             {
-                if (!approved)
+                bool approve = approved;
+                Engine.Later(() =>
                 {
-                    Console.WriteLine("Store: purchase " + product.definition.id + " declined");
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-                Console.WriteLine("Store: purchase " + product.definition.id + " approved");
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    Console.WriteLine("Store: purchase " + product.definition.id + (approve ? " approved" : " declined"));
+                    if (approve)
+                        listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    else
+                        listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                });
             }
 
             public T GetExtension<T>() where T : IStoreExtension
