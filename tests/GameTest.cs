@@ -28,6 +28,14 @@ namespace Tests
                 Directory.Delete(dataPath, true);
         }
 
+        // Opens the main menu, then the level as a level button does.
+        protected void StartLevel(int level)
+        {
+            Host.Start();
+            CustomSceneManager.Instance.LevelMenuToGame(level);
+            Host.Wait(1.2f);
+        }
+
         protected string SaveFile
         {
             get { return System.IO.Path.Combine(dataPath, DataManager.FILE_NAME); }

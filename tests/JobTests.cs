@@ -12,13 +12,6 @@ namespace Tests
     // One test a job of shared/jobs.md, run through the host as a player would.
     public class JobTests : GameTest
     {
-        private void StartLevel(int level)
-        {
-            Host.Start();
-            CustomSceneManager.Instance.LevelMenuToGame(level);
-            Host.Wait(1.2f);
-        }
-
         private static ShapeBehaviour ShapeOf(string name)
         {
             return Find<ShapeBehaviour>(name);

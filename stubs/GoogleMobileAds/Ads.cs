@@ -36,22 +36,23 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class InterstitialAd
+    // What interstitials and rewarded videos share: a load lands on a later frame, a show uses it up.
+    public abstract class FullScreenAd
     {
+        private readonly string kind;
         private bool loaded;
 
-        public event EventHandler<EventArgs> OnAdClosed;
-
-        public InterstitialAd(string adUnitId)
+        protected FullScreenAd(string kind)
         {
+            this.kind = kind;
         }
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             Engine.Later(() =>
             {
                 loaded = true;
-                Console.WriteLine("Ads: interstitial loaded");
+                Console.WriteLine("Ads: " + kind + " loaded");
             });
         }
 
@@ -60,58 +61,58 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        // Opens and closes at once; a shown ad is used up.
-        public void Show()
+        protected bool Open(string shown)
         {
-            if (!loaded)
-            {
-                Console.WriteLine("Ads: interstitial not loaded");
-                return;
-            }
+            Console.WriteLine("Ads: " + kind + (loaded ? " " + shown : " not loaded"));
+            bool wasLoaded = loaded;
             loaded = false;
-            Console.WriteLine("Ads: interstitial closed");
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
+            return wasLoaded;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
     {
-        private bool loaded;
+        public event EventHandler<EventArgs> OnAdClosed;
 
+        public InterstitialAd(string adUnitId) : base("interstitial")
+        {
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            Load();
+        }
+
+        // Opens and closes at once.
+        public void Show()
+        {
+            if (Open("closed"))
+                OnAdClosed?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
+    {
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
-        private RewardBasedVideoAd()
+        private RewardBasedVideoAd() : base("rewarded video")
         {
         }
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Engine.Later(() =>
-            {
-                loaded = true;
-                Console.WriteLine("Ads: rewarded video loaded");
-            });
+            Load();
         }
 
-        public bool IsLoaded()
-        {
-            return loaded;
-        }
-
-        // Plays to the end at once: opening, reward, closed; a shown video is used up.
+        // Plays to the end at once: opening, reward, closed.
         public void Show()
         {
-            if (!loaded)
-            {
-                Console.WriteLine("Ads: rewarded video not loaded");
+            if (!Open("rewarded"))
                 return;
-            }
-            loaded = false;
-            Console.WriteLine("Ads: rewarded video rewarded");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
