@@ -545,7 +545,7 @@ namespace UnityEngine
                 copy = list;
                 return true;
             }
-            if (type.IsSerializable && type.Assembly == typeof(Engine).Assembly && !(value is Delegate))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly == typeof(Engine).Assembly && !(value is Delegate))
             {
                 copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 CopyFields(value, copy, script, map);

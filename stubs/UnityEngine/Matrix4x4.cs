@@ -12,8 +12,6 @@ namespace UnityEngine
             this.n = n;
         }
 
-        public static Matrix4x4 identity => new Matrix4x4(N.Matrix4x4.Identity);
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
             return new Matrix4x4(N.Matrix4x4.CreateScale(s.x, s.y, s.z)
@@ -41,12 +39,6 @@ namespace UnityEngine
         public Vector3 MultiplyPoint3x4(Vector3 p)
         {
             var r = N.Vector3.Transform(new N.Vector3(p.x, p.y, p.z), n);
-            return new Vector3(r.X, r.Y, r.Z);
-        }
-
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            var r = N.Vector3.TransformNormal(new N.Vector3(v.x, v.y, v.z), n);
             return new Vector3(r.X, r.Y, r.Z);
         }
     }

@@ -48,7 +48,6 @@ namespace UnityEngine
 
     public class RenderTexture : Object
     {
-        private static readonly List<RenderTexture> pool = new List<RenderTexture>();
         public int width;
         public int height;
         public RenderTextureFormat format;
@@ -59,20 +58,13 @@ namespace UnityEngine
             this.height = height;
         }
 
-        // Reuses a released texture of the same size and format, as Unity's pool does.
         public static RenderTexture GetTemporary(int width, int height, int depth, RenderTextureFormat format)
         {
-            var t = pool.Find(p => p.width == width && p.height == height && p.format == format);
-            if (t == null)
-                return new RenderTexture(width, height) { format = format };
-            pool.Remove(t);
-            return t;
+            return new RenderTexture(width, height) { format = format };
         }
 
         public static void ReleaseTemporary(RenderTexture temp)
         {
-            if (!pool.Contains(temp))
-                pool.Add(temp);
         }
 
         public void DiscardContents()
@@ -88,11 +80,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value)
         {
             floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            return floats.TryGetValue(name, out var v) ? v : 0f;
         }
     }
 
@@ -132,11 +119,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
         }
     }
 

@@ -15,11 +15,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (var call in calls.ToArray())
