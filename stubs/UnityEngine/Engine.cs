@@ -507,7 +507,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || (script && !f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (script && !Serialized(f)))
                         continue;
                     if (TryCopy(f.GetValue(from), script, map, out var value))
                         f.SetValue(to, value);
@@ -515,6 +515,12 @@ namespace UnityEngine
             }
             if (from is Behaviour b)
                 ((Behaviour)to).enabledSelf = b.enabledSelf;
+        }
+
+        // The fields Unity serializes on a script or [Serializable] class.
+        internal static bool Serialized(FieldInfo f)
+        {
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
         }
 
         private static bool TryCopy(object value, bool script, Dictionary<Object, Object> map, out object copy)

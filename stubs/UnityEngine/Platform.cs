@@ -201,7 +201,7 @@ namespace UnityEngine
         private static IEnumerable<FieldInfo> Fields(object obj)
         {
             foreach (var f in obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                if (Engine.Serialized(f))
                     yield return f;
         }
 
