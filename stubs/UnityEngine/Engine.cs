@@ -133,7 +133,7 @@ namespace UnityEngine
             StepCoroutines(false);
             foreach (var camera in Object.FindObjectsOfType<Camera>())
                 foreach (var mb in camera.gameObject.components.ToArray())
-                    if (mb is MonoBehaviour script && Running(script))
+                    if (mb is MonoBehaviour script && Running(script) && Method(script.GetType(), "OnRenderImage") != null)
                         Send(script, "OnRenderImage", new RenderTexture(Screen.width, Screen.height), new RenderTexture(Screen.width, Screen.height));
             if (pendingScene != null)
                 LoadNow();
