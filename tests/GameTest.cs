@@ -13,7 +13,7 @@ namespace Tests
     {
         private readonly TextWriter console = Console.Out;
         protected readonly StringWriter output = new StringWriter();
-        protected readonly string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "burn-test-" + Guid.NewGuid().ToString("N"));
+        protected readonly string dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
         protected GameTest()
         {
