@@ -1,6 +1,5 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): initialization, ad requests, sizes and event data.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -12,29 +11,21 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    // Nothing is served here, so a request carries nothing the stand-in reads.
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
-        public readonly List<string> TestDevices;
-
-        private AdRequest(List<string> testDevices)
-        {
-            TestDevices = testDevices;
-        }
 
         public class Builder
         {
-            private readonly List<string> testDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                testDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(new List<string>(testDevices));
+                return new AdRequest();
             }
         }
     }
