@@ -92,7 +92,7 @@ public class Admob : UnitySingleton<Admob>
     public void RequestInterstitial()
     {
         // A new ad object is made on each request, since one loaded interstitial is shown once;
-        // the closed handler belongs to that object.
+        // the closed handler belongs to that object and destroys it.
         interstitial = new InterstitialAd(interstitialId);
         interstitial.OnAdClosed += (sender, e) =>
         {
@@ -100,6 +100,7 @@ public class Admob : UnitySingleton<Admob>
             // created.
             bannerView.SetPosition(AdPosition.Bottom);
             SendMessage(mesOnInterstitialClosed);
+            ((InterstitialAd)sender).Destroy();
         };
         AdRequest request = NewAdRequest();
         interstitial.LoadAd(request);
@@ -156,7 +157,7 @@ public class Admob : UnitySingleton<Admob>
 
     void HandleOnClosed(object sender, object e)
     {
-        
+        RequestRewardedBasedVideo();
     }
     
     private Message mesOnRewarded;

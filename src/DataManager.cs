@@ -58,7 +58,9 @@ public class DataManager : UnitySingleton<DataManager>
         if (File.Exists(FilePath)) {
             File.Delete(FilePath);
         }
-        Instance.data = new PlayerData();
+        // Loads defaults, the system language among them, as the file is gone.
+        Instance.data = null;
+        Load();
     }
 
 	private void OnApplicationQuit() {

@@ -95,7 +95,7 @@ public class Explotion : MonoBehaviour {
 	    int n = list.Count;  
 	    while (n > 1) {  
 	        n--;  
-	        int k = Random.Range(0, list.Count);  
+	        int k = Random.Range(0, n + 1);  
 	        T value = list[k];  
 	        list[k] = list[n];  
 	        list[n] = value;  

@@ -90,6 +90,7 @@ public class HintMenu : MonoBehaviour
         // A hint already unlocked on this level is reshown for free.
         if (DataManager.Data.WasHintUnlocked(UnitySingleton<CustomSceneManager>.Instance.CurrentLevel))
         {
+            clicked = true;
             FadeOut(() =>
             {
                 Hint.EventShow.Fire();
@@ -98,6 +99,7 @@ public class HintMenu : MonoBehaviour
         }
         else if (DataManager.Data.numberOfHints > 0)
         {
+            clicked = true;
             // Stock is spent, the level unlocked and saved before the fade, so closing the app
             // mid-animation keeps the purchase.
             DataManager.Data.UseHint();

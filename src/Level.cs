@@ -60,7 +60,8 @@ public class Level : UnitySingleton<Level>
             
             bool gameover = firebug || stuck;
 
-            if (gameover)
+            // A level whose last point went is complete, not over.
+            if (gameover && !premature)
             {
                 gameOverTracker.Start(GameOver(), null);
             }

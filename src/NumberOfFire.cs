@@ -77,8 +77,9 @@ public class NumberOfFire : MonoBehaviour
 
     private void OnRestart()
     {
-        // Scales to zero without killing changeSeq; a running sequence can still scale the label
-        // back up.
+        // Kills changeSeq so it cannot scale the label back up; the next count pops it in again.
+        changeSeq?.Kill();
+        currentNumber = -1;
         fireNumberText.rectTransform.DOScale(Vector3.zero, 0.3f);
     }
 

@@ -95,9 +95,8 @@ public class PauseMenu : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.Escape))
         {
-            // Escape is not guarded by clicked and passes an empty callback, so the menu stays
-            // after fading.
-            FadeOut(() => { });
+            // Escape resumes, as the resume button does.
+            OnResumeButtonClicked();
         }
     }
 }

@@ -156,7 +156,7 @@ public class ShapeBehaviour : MonoBehaviour
     public PointPair StartFire(LinePoint point)
     {
         // The line was split by fire since this LinePoint was taken; retry on a line within 0.1
-        // units.
+        // units, on the shape that owns it.
         if(point.line.WasRemoved)
         {
             var closestPoint = ShapeManager.GetClosestLine(point.pos);
@@ -166,7 +166,7 @@ public class ShapeBehaviour : MonoBehaviour
                 var diff = (closestPoint.pos - point.pos).magnitude;
                 if(diff < 0.1f)
                 {
-                    return StartFire(closestPoint);
+                    return closestPoint.StartFire();
                 }
             }
 

@@ -34,6 +34,11 @@ public class Tutorial2 : MonoBehaviour
         FireManager.EventFireStarted.Register(OnFireStarted);
     }
 
+    private void OnDisable()
+    {
+        FireManager.EventFireStarted.Unregister(OnFireStarted);
+    }
+
     /// <summary>
     /// On the first fire, the finger nearer the fire shrinks and the other grows. Squared distances
     /// give the same order as plain distances. Every later fire hides both fingers and the text.

@@ -133,8 +133,12 @@ namespace Tests
                 Assert.Equal(2, output.ToString().Split("Scene: 1").Length - 1);
                 Assert.Equal(2, FireManager.Instance.numberOfFires);
 
+                Host.Tap(-2.2f, 0f);
+                var label = Find<Text>("NumberOfFire").rectTransform;
                 Host.Click("RestartButton");
-                Host.Wait(1.5f);
+                Host.Wait(0.45f);
+                Assert.Equal(Vector3.zero, label.localScale);
+                Host.Wait(1.05f);
                 Assert.True(Printed("Firebase: restart level_index=1"));
                 Assert.Equal(3, output.ToString().Split("Scene: 1").Length - 1);
             }
@@ -164,6 +168,7 @@ namespace Tests
             background = GameObject.Find("PauseMenu(Clone)").GetComponentInChildren<Image>();
             Host.Wait(0.42f);
             Assert.Equal(0f, background.color.a, 3);
+            Assert.Null(GameObject.Find("PauseMenu(Clone)"));
 
             Host.Wait(1f);
             StartLevel(3);
@@ -339,7 +344,7 @@ namespace Tests
             Assert.Equal(0, rewarded);
             Host.Wait(0.1f);
             Assert.Equal(1, rewarded);
-            Assert.False(admob.HasRewardedVideo());
+            Assert.True(admob.HasRewardedVideo());
         }
 
         [Fact]
@@ -473,6 +478,9 @@ namespace Tests
             var finger2 = GameObject.Find("Finger2").transform;
             var text = GameObject.Find("Text").transform;
             Assert.Equal(Vector3.zero, finger1.localScale.x == 0f ? finger1.localScale : finger2.localScale);
+            var tutorial = GameObject.Find("Tutorial2");
+            tutorial.SetActive(false);
+            tutorial.SetActive(true);
             Host.Tap(0f, -1f);
             Host.Wait(0.6f);
             Assert.Equal((Vector3.zero, Vector3.one), (finger1.localScale, finger2.localScale));

@@ -13,7 +13,7 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal bool nested;
         internal bool done;
-        // Stopped because a target was destroyed; OnComplete does not run.
+        // Stopped by Kill or because a target was destroyed; OnComplete does not run.
         internal bool killed;
 
         protected Tween()
@@ -39,6 +39,11 @@ namespace DG.Tweening
         }
 
         public abstract void Complete();
+
+        public void Kill()
+        {
+            done = killed = true;
+        }
 
         // Advances by dt; returns the time left over once the tween has ended, or -1 while it runs.
         internal abstract float Step(float dt);

@@ -89,6 +89,13 @@ namespace GoogleMobileAds.Api
             if (Open("closed"))
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        // Releases the ad and its handlers.
+        public void Destroy()
+        {
+            OnAdClosed = null;
+            Console.WriteLine("Ads: interstitial destroyed");
+        }
     }
 
     public class RewardBasedVideoAd : FullScreenAd
