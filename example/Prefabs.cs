@@ -123,11 +123,18 @@ namespace Example
         // A full-screen menu canvas with a background image and a container.
         static T Menu<T>(string name, out Image background, out RectTransform container) where T : Component
         {
+            var canvas = Canvas(name);
+            background = Ui<Image>("Background", canvas);
+            container = Ui<RectTransform>("Container", canvas);
+            return canvas.gameObject.AddComponent<T>();
+        }
+
+        // A screen-sized canvas.
+        public static Transform Canvas(string name)
+        {
             var canvas = Ui<Canvas>(name, null);
             ((RectTransform)canvas.transform).sizeDelta = new Vector2(1080f, 1920f);
-            background = Ui<Image>("Background", canvas.transform);
-            container = Ui<RectTransform>("Container", canvas.transform);
-            return canvas.gameObject.AddComponent<T>();
+            return canvas.transform;
         }
     }
 }

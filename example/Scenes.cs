@@ -26,7 +26,7 @@ namespace Example
             menu.firstTutorial = Prefabs.Child("FirstTutorial", menu.transform, 0f, -2f);
             Obj("FireManager", 0f, 0f).AddComponent<FireManager>().explotionSoundEffectPrefab = Prefabs.soundEffect;
             Shape("MenuShape", 0f, 0f, false, true, -1f, -1f, 1f, -1f, 1f, 1f, -1f, 1f);
-            var canvas = Canvas();
+            var canvas = Prefabs.Canvas("Canvas");
             Prefabs.Button("SoundButton", canvas, "").gameObject.AddComponent<SoundButton>();
             Prefabs.Button("RemoveAdsButton", canvas).gameObject.AddComponent<RemoveAdsButton>();
             Prefabs.Ui<Text>("SoundLabel", canvas).gameObject.AddComponent<TextLocalizer>().textId = "ID_SOUND_AND_MUSIC";
@@ -89,7 +89,7 @@ namespace Example
             var mover = Shape("Mover", -2.2f, 0f, false, false, 0f, -1f, 0f, 1f);
             mover.AddComponent<PingPongMovement>().distance = 0.4f;
 
-            var canvas = Canvas();
+            var canvas = Prefabs.Canvas("Canvas");
             var hintButton = Prefabs.Button("HintButton", canvas);
             hintButton.gameObject.AddComponent<HintButtonShake>();
             var hints = Obj("HintManager", 0f, 0f).AddComponent<HintManager>();
@@ -135,13 +135,6 @@ namespace Example
             particles.AddComponent<ParticleController>();
             Obj("EventSystem", 0f, 0f).AddComponent<EventSystem>();
             return camera;
-        }
-
-        static Transform Canvas()
-        {
-            var canvas = Prefabs.Ui<Canvas>("Canvas", null);
-            ((RectTransform)canvas.transform).sizeDelta = new Vector2(1080f, 1920f);
-            return canvas.transform;
         }
 
         static GameObject Obj(string name, float x, float y, float z = 0f)

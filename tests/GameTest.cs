@@ -52,6 +52,12 @@ namespace Tests
             return output.ToString().Contains(text);
         }
 
+        // How many times the game printed text.
+        protected int Count(string text)
+        {
+            return output.ToString().Split(text).Length - 1;
+        }
+
         protected static string Scene
         {
             get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }

@@ -130,7 +130,7 @@ namespace Tests
                 Host.Tap(-2.2f, 0.5f);
                 Host.Wait(3f);
                 Assert.Equal(1, gameOvers);
-                Assert.Equal(2, output.ToString().Split("Scene: 1").Length - 1);
+                Assert.Equal(2, Count("Scene: 1"));
                 Assert.Equal(2, FireManager.Instance.numberOfFires);
 
                 Host.Tap(-2.2f, 0f);
@@ -140,7 +140,7 @@ namespace Tests
                 Assert.Equal(Vector3.zero, label.localScale);
                 Host.Wait(1.05f);
                 Assert.True(Printed("Firebase: restart level_index=1"));
-                Assert.Equal(3, output.ToString().Split("Scene: 1").Length - 1);
+                Assert.Equal(3, Count("Scene: 1"));
             }
             finally
             {

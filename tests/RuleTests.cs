@@ -35,11 +35,6 @@ namespace Tests
             return shape;
         }
 
-        private static int Count(StringWriter output, string text)
-        {
-            return output.ToString().Split(text).Length - 1;
-        }
-
         [Fact]
         public void BurnSplitsAtJunctionsAndExplodesAtDeadEndsAndWhereFiresMeet()
         {
@@ -117,7 +112,7 @@ namespace Tests
                 Host.Wait(1f);
                 // It restarts into the same stuck layout, so game over comes again after each reload.
                 Assert.True(gameOvers >= 1);
-                Assert.True(Count(output, "Scene: Stuck") >= 2);
+                Assert.True(Count("Scene: Stuck") >= 2);
             }
             finally
             {

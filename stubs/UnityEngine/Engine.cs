@@ -507,7 +507,7 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (script && !Serialized(f)))
+                    if (script ? !Serialized(f) : f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)))
                         continue;
                     if (TryCopy(f.GetValue(from), script, map, out var value))
                         f.SetValue(to, value);
