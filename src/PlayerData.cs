@@ -59,7 +59,7 @@ public class PlayerData
         }
         winAdCounter--;
         if (winAdCounter <= 0) {
-            winAdCounter = 2;
+            winAdCounter = WinInter;
             return true;
         }
         return false;
@@ -71,7 +71,7 @@ public class PlayerData
         }
         gameOverAdCounter--;
         if (gameOverAdCounter <= 0) {
-            gameOverAdCounter = 2;
+            gameOverAdCounter = GameOverInter;
             return true;
         }
         return false;
