@@ -118,7 +118,7 @@ public class ShapeBehaviour : MonoBehaviour
             if (p2.burning ||
                 p2.lines.Count == 0)
             {
-                var explosion = Object.Instantiate(Resources.Load("Explotion") as GameObject) as GameObject;
+                var explosion = Object.Instantiate(Resources.Load("Explotion") as GameObject);
                 explosion.GetComponent<Explotion>().lineWidth = theme.lineWidth;
                 explosion.transform.position = transform.localToWorldMatrix.MultiplyPoint(burningPoint.Pos);
             }
@@ -248,7 +248,7 @@ public class ShapeBehaviour : MonoBehaviour
                     q = Quaternion.Euler(0f, 0f, 60f * (Random.value - 0.5f));
                     // q is set but unused here; this offset is straight behind the fire, 0.15
                     // units.
-                    var distortionPos2 = endPos + (Vector2)(-dir).normalized * 0.15f;
+                    var distortionPos2 = endPos + (-dir).normalized * 0.15f;
 
                     ParticleController.Instance.EmitParticle(endPos, Random.Range(0.1f, 0.5f), distortionPos, distortionPos2, theme.lineWidth);
                 }
