@@ -23,7 +23,7 @@ public class HintMenu : MonoBehaviour
     private const float buttonAnimationDuration = .2f;
 
     private Color backgroundFadeInColor;
-    private Color backgroundFaceOutColor;
+    private Color backgroundFadeOutColor;
 
     private Tween noMoreHintShake;
 
@@ -49,9 +49,9 @@ public class HintMenu : MonoBehaviour
         backgroundFadeInColor = backgroundImage.color;
         // The panel fades to 80% opacity, then slides in.
         backgroundFadeInColor.a = 0.8f;
-        backgroundFaceOutColor = backgroundFadeInColor; 
-        backgroundFaceOutColor.a = 0f;
-        backgroundImage.color = backgroundFaceOutColor;
+        backgroundFadeOutColor = backgroundFadeInColor; 
+        backgroundFadeOutColor.a = 0f;
+        backgroundImage.color = backgroundFadeOutColor;
         backgroundImage.DOColor(backgroundFadeInColor, fadeDuration)
             .OnComplete(() => {
                 container.DOAnchorPos(containerInPos, buttonAnimationDuration);
@@ -128,7 +128,7 @@ public class HintMenu : MonoBehaviour
         // Panel slides out first, then the background fades, then the callback runs.
         container.DOAnchorPos(containerOutPos, buttonAnimationDuration)
             .OnComplete(() => {
-                 backgroundImage.DOColor(backgroundFaceOutColor, fadeDuration)
+                 backgroundImage.DOColor(backgroundFadeOutColor, fadeDuration)
                     .OnComplete(() => onComplete());
             });
     }

@@ -49,19 +49,19 @@ public class Level : UnitySingleton<Level>
     {
         if (!(levelCompleteTracker.CalledBefore || gameOverTracker.CalledBefore))
         {
-            bool premature = ShapeManager.NumberOfPoints == 0;
-            if (premature)
+            bool cleared = ShapeManager.NumberOfPoints == 0;
+            if (cleared)
             {
                 levelCompleteTracker.Start(LevelComplete(), null);
             }
 
-            bool firebug = ShapeManager.NumberOfBurningPoints == 0 && FireManager.Instance.numberOfFires == 0 && Explotion.NumberOfExplotion == 0;
+            bool outOfFire = ShapeManager.NumberOfBurningPoints == 0 && FireManager.Instance.numberOfFires == 0 && Explotion.NumberOfExplotion == 0;
             bool stuck = ShapeManager.NumberOfBurningPoints == 0 && Explotion.NumberOfExplotion == 0 && ShapeManager.NumberOfShapes == ShapeManager.NumberOfNonFlammableShapes;
             
-            bool gameover = firebug || stuck;
+            bool gameover = outOfFire || stuck;
 
             // A level whose last point went is complete, not over.
-            if (gameover && !premature)
+            if (gameover && !cleared)
             {
                 gameOverTracker.Start(GameOver(), null);
             }

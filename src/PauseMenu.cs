@@ -17,7 +17,7 @@ public class PauseMenu : MonoBehaviour
     const float buttonAnimationDuration = 0.2f;
 
     Color backgroundFadeInColor;
-    Color backgroundFaceOutColor;
+    Color backgroundFadeOutColor;
 
     bool clicked;
 
@@ -39,10 +39,10 @@ public class PauseMenu : MonoBehaviour
         backgroundFadeInColor = backgroundImage.color;
         backgroundFadeInColor.a = 0.8f;
 
-        backgroundFaceOutColor = backgroundFadeInColor;
-        backgroundFaceOutColor.a = 0f;
+        backgroundFadeOutColor = backgroundFadeInColor;
+        backgroundFadeOutColor.a = 0f;
 
-        backgroundImage.color = backgroundFaceOutColor;
+        backgroundImage.color = backgroundFadeOutColor;
 
         // Background fades in first, then the panel slides in.
         backgroundImage.DOColor(backgroundFadeInColor, fadeDuration).OnComplete(() =>
@@ -84,7 +84,7 @@ public class PauseMenu : MonoBehaviour
         // runs.
         container.DOAnchorPos(containerOutPos, fadeDuration).OnComplete(() =>
         {
-            backgroundImage.DOColor(backgroundFaceOutColor, fadeDuration).OnComplete(() =>
+            backgroundImage.DOColor(backgroundFadeOutColor, fadeDuration).OnComplete(() =>
             {
                 onComplete();
             });
