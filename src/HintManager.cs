@@ -63,9 +63,9 @@ public class HintManager : MonoBehaviour
             }
             else
             {
-                var referenceData = data.referenceShape.transform;
+                var referenceTransform = data.referenceShape.transform;
 
-                Vector3 pos = referenceData.TransformPoint(data.center);
+                Vector3 pos = referenceTransform.TransformPoint(data.center);
                 pos.z = 0f;
                 Gizmos.DrawWireCube(pos, data.size);
             }
